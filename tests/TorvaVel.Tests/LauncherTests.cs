@@ -260,6 +260,9 @@ namespace TorvaVel.Tests
             Vars.GetField("game_install_path").SetValue(null, game);
             Start();
             Until(() => main.IsHandleCreated);
+            // As install_init leaves it once the download has begun.
+            Vars.GetField("install_process").SetValue(null, true);
+            main.play_btn.Enabled = false;
 
             main.install_game();
 
@@ -270,6 +273,7 @@ namespace TorvaVel.Tests
             Assert.Equal(game + @"\RD_GTA", Registry.GetValue(Mta.Replace("1.5", "Common"), "GTA:SA Path", null));
             Assert.Contains($"mta_path = {game}\\RD_MTA\\Multi Theft Auto.exe", Ini);
             Assert.True(main.play_btn.Enabled);
+            Assert.False((bool)Vars.GetField("install_process").GetValue(null));
         }
 
         [Theory]
@@ -280,13 +284,9 @@ namespace TorvaVel.Tests
             Start();
 
             typeof(Main).GetMethod("client_DownloadFileCompleted", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(main, new object[] { null, new AsyncCompletedEventArgs(cancelled ? null : new WebExceptionStub(), cancelled, null) });
+                .Invoke(main, new object[] { null, new AsyncCompletedEventArgs(cancelled ? null : new Exception(), cancelled, null) });
 
             Until(() => Shown(message));
-        }
-
-        private class WebExceptionStub : Exception
-        {
         }
 
         [Fact]
