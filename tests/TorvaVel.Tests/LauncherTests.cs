@@ -105,7 +105,7 @@ namespace TorvaVel.Tests
         private bool Shown(string dialog)
         {
             lock (dialogs)
-                return dialogs.Contains(dialog);
+                return dialogs.Any(text => text.StartsWith(dialog));
         }
 
         // A client that writes down the arguments it was started with.
@@ -192,12 +192,12 @@ namespace TorvaVel.Tests
         [Fact]
         public void PageLinkOpensOnlyWebAddresses()
         {
-            var page = new Main.JavaScript();
-            page.open_link("file:///etc/passwd");
-            page.open_link("javascript:alert(1)");
+            var javaScript = new Main.JavaScript();
+            javaScript.open_link("file:///etc/passwd");
+            javaScript.open_link("javascript:alert(1)");
 
             // An http(s) link is handed to the system; Mono here has no handler for it and says so.
-            Assert.Throws<Win32Exception>(() => page.open_link("https://launcher-portal.example/market"));
+            Assert.Throws<Win32Exception>(() => javaScript.open_link("https://launcher-portal.example/market"));
         }
 
         [Fact]
@@ -235,7 +235,7 @@ namespace TorvaVel.Tests
         public void PlayWithoutClientPathOffersInstallOrTakesRegistryPath()
         {
             Play();
-            Until(() => dialogs.Any(text => text.StartsWith("Для того что-бы играть на серверах")));
+            Until(() => Shown("Для того что-бы играть на серверах"));
 
             var client = Client();
             Registry.SetValue(Mta.Replace("SOFTWARE", @"SOFTWARE\WOW6432Node"), "Last Run Path", client);
