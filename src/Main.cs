@@ -116,7 +116,7 @@ namespace TorvaVel
 
             Cef.Initialize(settings);
 
-            browser = new ChromiumWebBrowser("http://launcher-portal.example/launcher");
+            browser = new ChromiumWebBrowser("https://launcher-portal.example/launcher");
 
             browser.MenuHandler = new MyCustomMenuHandler();
 
@@ -166,6 +166,7 @@ namespace TorvaVel
 
                     Vars.aTimer.Interval = 300;
                     Vars.aTimer.Start();
+                    Vars.aTimer.Tick -= check_state;
                     Vars.aTimer.Tick += check_state;
                 }));
             }
@@ -214,7 +215,7 @@ namespace TorvaVel
                         WebClient client = new WebClient();
                         client.DownloadProgressChanged += client_DownloadProgressChanged;
                         client.DownloadFileCompleted += client_DownloadFileCompleted;
-                        client.DownloadFileAsync(new Uri("http://cdn-host.example/RD_GAME.zip"), Vars.game_install_path + "\\temp.zip");
+                        client.DownloadFileAsync(new Uri("https://cdn-host.example/RD_GAME.zip"), Vars.game_install_path + "\\temp.zip");
                     }
                 }
             }
@@ -222,7 +223,17 @@ namespace TorvaVel
 
         public void install_game()
         {
-            ZipFile zip = new ZipFile(Vars.game_install_path + "\\temp.zip");
+            ZipFile zip;
+            try
+            {
+                zip = new ZipFile(Vars.game_install_path + "\\temp.zip");
+            }
+            catch (ZipException)
+            {
+                File.Delete(Vars.game_install_path + "\\temp.zip");
+                install_failed();
+                return;
+            }
             zip.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(zip_ExtractProgress);
 
             load_progress.Maximum = zip.Count;
@@ -234,11 +245,29 @@ namespace TorvaVel
 
         private void ExtractAsync(string to, ZipFile zip)
         {
-            zip.ExtractAll(to, ExtractExistingFileAction.OverwriteSilently);
+            try
+            {
+                zip.ExtractAll(to, ExtractExistingFileAction.OverwriteSilently);
+            }
+            catch (Exception)
+            {
+                this.Invoke(new Action(install_failed));
+            }
+            finally
+            {
+                zip.Dispose();
 
-            zip.Dispose();
+                File.Delete(Vars.game_install_path + "\\temp.zip");
+            }
+        }
 
-            File.Delete(Vars.game_install_path + "\\temp.zip");
+        private void install_failed()
+        {
+            Vars.install_process = false;
+            load_progress.Visible = false;
+            text_progress.Visible = false;
+            play_btn.Enabled = true;
+            MessageBox.Show("Ошибка при установке файлов!");
         }
 
         private void zip_ExtractProgress(object sender, ExtractProgressEventArgs e)
@@ -267,8 +296,9 @@ namespace TorvaVel
                     }
 
                     // Удаление дефолтного профиля
-                    if (Registry.LocalMachine.OpenSubKey("SOFTWARE\\Multi Theft Auto: San Andreas All", true) != null)
-                        Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\Multi Theft Auto: San Andreas All");
+                    using (var key = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Multi Theft Auto: San Andreas All", true))
+                        if (key != null)
+                            Registry.LocalMachine.DeleteSubKeyTree("SOFTWARE\\Multi Theft Auto: San Andreas All");
 
                     Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Multi Theft Auto: San Andreas All\\1.5", "Last Install Location", Vars.game_install_path + "\\RD_MTA", RegistryValueKind.String);
                     Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Multi Theft Auto: San Andreas All\\1.5", "Last Run Path", Vars.game_install_path + "\\RD_MTA\\Multi Theft Auto.exe", RegistryValueKind.String);
@@ -321,6 +351,7 @@ namespace TorvaVel
 
         private void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
+            ((WebClient)sender).Dispose();
             load_progress.Value = 0;
             if (e.Cancelled == true)
             {
@@ -355,7 +386,8 @@ namespace TorvaVel
                     else
                     {
 
-                        File.Delete("RD_Conf.ini");
+                        iniFile.Sections["Main"].Keys.Remove("mta_path");
+                        iniFile.Save("RD_Conf.ini");
 
                         MessageBox.Show("Ошибка, исполняемый файл не найден!");
                     }

@@ -64,6 +64,8 @@ namespace MadMilkman.Ini
             keys.AddKey(name, value);
             return this[name];
         }
+
+        public bool Remove(string name) => keys.RemoveKey(name);
     }
 
     public class IniKey

@@ -138,7 +138,7 @@ namespace TorvaVel.Tests
 
             Assert.True(main.logo_l.Visible && main.loading.Visible);
             Assert.False(main.play_btn.Visible);
-            Assert.Equal("http://launcher-portal.example/launcher", main.browser.Address);
+            Assert.Equal("https://launcher-portal.example/launcher", main.browser.Address);
             Assert.Same(main.Controls["chromiumWebBrowser1"], main.browser.Parent);
             var menu = new MenuModel("Back", "Reload");
             main.browser.MenuHandler.OnBeforeContextMenu(menu);
@@ -221,14 +221,16 @@ namespace TorvaVel.Tests
         }
 
         [Fact]
-        public void PlayWithClientGoneDeletesIni()
+        public void PlayWithClientGoneForgetsClientPathAndOffersInstall()
         {
             File.WriteAllText("RD_Conf.ini", "[Main]\nserver_id = 9\nmta_path = /nowhere/client.exe\n");
 
             Play();
 
             Until(() => Shown("Ошибка, исполняемый файл не найден!"));
-            Assert.Null(Ini);
+            Assert.Equal("[Main]\nserver_id = 1", Ini.Trim().Replace("\r", ""));
+            Click(main.play_btn);
+            Until(() => Shown("Для того что-бы играть на серверах"));
         }
 
         [Fact]
@@ -248,30 +250,66 @@ namespace TorvaVel.Tests
         [Fact]
         public void InstallExtractsGameAndRecordsClient()
         {
+            var game = Install(archive => File.Copy(Archive(), archive));
+
+            Until(() => Shown("Установка игры завершена!"));
+            Assert.True(File.Exists(Path.Combine(game, "RD_MTA", "Multi Theft Auto.exe")) && File.Exists(Path.Combine(game, "RD_GTA", "gta_sa.exe")));
+            Assert.Equal(game + @"\RD_MTA\Multi Theft Auto.exe", Registry.GetValue(Mta, "Last Run Path", null));
+            Assert.Equal(game + @"\RD_GTA", Registry.GetValue(Mta.Replace("1.5", "Common"), "GTA:SA Path", null));
+            Assert.Contains($"mta_path = {game}\\RD_MTA\\Multi Theft Auto.exe", Ini);
+            AssertInstallEnded(game);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void BrokenArchiveIsReportedAndRemoved(bool badEntry)
+        {
+            var game = Install(archive =>
+            {
+                var bytes = badEntry ? File.ReadAllBytes(Archive()) : new byte[300];
+                bytes[200] ^= 0xFF;
+                File.WriteAllBytes(archive, bytes);
+            });
+
+            Until(() => Shown("Ошибка при установке файлов!"));
+            Assert.DoesNotContain("mta_path", Ini);
+            AssertInstallEnded(game);
+        }
+
+        // The game archive: the client and one game file, stored uncompressed.
+        private string Archive()
+        {
+            var path = Path.Combine(folder, "RD_GAME.zip");
+            using (var zip = new ZipFile { CompressionLevel = Ionic.Zlib.CompressionLevel.None })
+            {
+                zip.AddEntry("RD_MTA/Multi Theft Auto.exe", new string('c', 1000));
+                zip.AddEntry("RD_GTA/gta_sa.exe", "game");
+                zip.Save(path);
+            }
+            return path;
+        }
+
+        // Starts install_game on a downloaded archive, from the state install_init leaves once the download has begun.
+        private string Install(Action<string> download)
+        {
             var game = Path.Combine(folder, "RD_Game");
             Directory.CreateDirectory(game);
-            using (var zip = new ZipFile())
-            {
-                zip.AddEntry("RD_MTA/Multi Theft Auto.exe", "client");
-                zip.AddEntry("RD_GTA/gta_sa.exe", "game");
-                zip.Save(Path.Combine(game, "temp.zip"));
-            }
+            download(Path.Combine(game, "temp.zip"));
             File.WriteAllText("RD_Conf.ini", "[Main]\nserver_id = 1\n");
             Vars.GetField("game_install_path").SetValue(null, game);
             Start();
             Until(() => main.IsHandleCreated);
-            // As install_init leaves it once the download has begun.
             Vars.GetField("install_process").SetValue(null, true);
             main.play_btn.Enabled = false;
 
             main.install_game();
+            return game;
+        }
 
-            Until(() => Shown("Установка игры завершена!"));
-            Assert.True(File.Exists(Path.Combine(game, "RD_MTA", "Multi Theft Auto.exe")) && File.Exists(Path.Combine(game, "RD_GTA", "gta_sa.exe")));
-            Assert.False(File.Exists(Path.Combine(game, "temp.zip")));
-            Assert.Equal(game + @"\RD_MTA\Multi Theft Auto.exe", Registry.GetValue(Mta, "Last Run Path", null));
-            Assert.Equal(game + @"\RD_GTA", Registry.GetValue(Mta.Replace("1.5", "Common"), "GTA:SA Path", null));
-            Assert.Contains($"mta_path = {game}\\RD_MTA\\Multi Theft Auto.exe", Ini);
+        private void AssertInstallEnded(string game)
+        {
+            Until(() => !File.Exists(Path.Combine(game, "temp.zip")));
             Assert.True(main.play_btn.Enabled);
             Assert.False((bool)Vars.GetField("install_process").GetValue(null));
         }
@@ -284,7 +322,7 @@ namespace TorvaVel.Tests
             Start();
 
             typeof(Main).GetMethod("client_DownloadFileCompleted", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(main, new object[] { null, new AsyncCompletedEventArgs(cancelled ? null : new Exception(), cancelled, null) });
+                .Invoke(main, new object[] { new System.Net.WebClient(), new AsyncCompletedEventArgs(cancelled ? null : new Exception(), cancelled, null) });
 
             Until(() => Shown(message));
         }
