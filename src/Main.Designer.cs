@@ -150,7 +150,7 @@ namespace TorvaVel
             this.minimize_btn.TabIndex = 5;
             this.minimize_btn.TabStop = false;
             this.minimize_btn.Visible = false;
-            this.minimize_btn.Click += new System.EventHandler(this.pictureBox6_Click);
+            this.minimize_btn.Click += new System.EventHandler(this.minimize_btn_Click);
             // 
             // close_btn
             // 
@@ -162,7 +162,7 @@ namespace TorvaVel
             this.close_btn.TabIndex = 4;
             this.close_btn.TabStop = false;
             this.close_btn.Visible = false;
-            this.close_btn.Click += new System.EventHandler(this.pictureBox5_Click);
+            this.close_btn.Click += new System.EventHandler(this.close_btn_Click);
             // 
             // logo_m
             // 
@@ -192,7 +192,7 @@ namespace TorvaVel
             this.logo_l.Size = new System.Drawing.Size(190, 115);
             this.logo_l.TabIndex = 0;
             this.logo_l.TabStop = false;
-            this.logo_l.Click += new System.EventHandler(this.pictureBox1_Click);
+            this.logo_l.Click += new System.EventHandler(this.logo_l_Click);
             // 
             // load_progress
             // 
@@ -246,7 +246,7 @@ namespace TorvaVel
             this.Name = "Main";
             this.Text = "VelreRia Launcher";
             this.Load += new System.EventHandler(this.Main_Load);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Form1_MouseDown);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Main_MouseDown);
             ((System.ComponentModel.ISupportInitialize)(this.minimize_btn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.close_btn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.logo_m)).EndInit();

@@ -153,7 +153,7 @@ namespace TorvaVel
             if (Vars.csi==true)
             {
                 Vars.aTimer.Stop();
-                Form1_init_ui();
+                init_ui();
             }
         }
 
@@ -417,7 +417,7 @@ namespace TorvaVel
             }
         }
 
-        public void Form1_init_ui()
+        public void init_ui()
         {
             if (File.Exists("RD_Conf.ini"))
             {
@@ -448,7 +448,7 @@ namespace TorvaVel
         }
 
 
-        private void Form1_MouseDown(object sender, MouseEventArgs e)
+        private void Main_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -457,12 +457,12 @@ namespace TorvaVel
             }
         }
 
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void logo_l_Click(object sender, EventArgs e)
         {
             
         }
 
-        private void pictureBox5_Click(object sender, EventArgs e)
+        private void close_btn_Click(object sender, EventArgs e)
         {
             if (Vars.install_process)
             {
@@ -477,7 +477,7 @@ namespace TorvaVel
             }
         }
 
-        private void pictureBox6_Click(object sender, EventArgs e)
+        private void minimize_btn_Click(object sender, EventArgs e)
         {
             this.WindowState = FormWindowState.Minimized;
         }
