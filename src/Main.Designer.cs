@@ -16,13 +16,13 @@ namespace TorvaVel
         public PictureBox close_btn;
         public PictureBox minimize_btn;
         public Button play_btn;
-        private Label label1;
-        private Label label2;
-        private Label label3;
-        private Label label4;
+        private Label donate_label;
+        private Label roulette_label;
+        private Label market_label;
+        private Label profile_label;
         private ProgressBar load_progress;
         private Label text_progress;
-        private CefSharp.WinForms.ChromiumWebBrowser chromiumWebBrowser1;
+        private CefSharp.WinForms.ChromiumWebBrowser browser_host;
 
         /// <summary>
         /// Освободить все используемые ресурсы.
@@ -47,10 +47,10 @@ namespace TorvaVel
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Main));
             this.play_btn = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
-            this.label4 = new System.Windows.Forms.Label();
+            this.donate_label = new System.Windows.Forms.Label();
+            this.roulette_label = new System.Windows.Forms.Label();
+            this.market_label = new System.Windows.Forms.Label();
+            this.profile_label = new System.Windows.Forms.Label();
             this.minimize_btn = new System.Windows.Forms.PictureBox();
             this.close_btn = new System.Windows.Forms.PictureBox();
             this.logo_m = new System.Windows.Forms.PictureBox();
@@ -58,7 +58,7 @@ namespace TorvaVel
             this.logo_l = new System.Windows.Forms.PictureBox();
             this.load_progress = new System.Windows.Forms.ProgressBar();
             this.text_progress = new System.Windows.Forms.Label();
-            this.chromiumWebBrowser1 = new CefSharp.WinForms.ChromiumWebBrowser();
+            this.browser_host = new CefSharp.WinForms.ChromiumWebBrowser();
             ((System.ComponentModel.ISupportInitialize)(this.minimize_btn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.close_btn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.logo_m)).BeginInit();
@@ -84,61 +84,61 @@ namespace TorvaVel
             this.play_btn.Visible = false;
             this.play_btn.Click += new System.EventHandler(this.play_btn_Click);
             // 
-            // label1
+            // donate_label
             // 
-            this.label1.AutoSize = true;
-            this.label1.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.label1.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label1.ForeColor = System.Drawing.Color.Silver;
-            this.label1.Location = new System.Drawing.Point(240, 29);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(74, 25);
-            this.label1.TabIndex = 8;
-            this.label1.Text = "Донат";
-            this.label1.Visible = false;
-            this.label1.Click += new System.EventHandler(this.label1_Click);
+            this.donate_label.AutoSize = true;
+            this.donate_label.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.donate_label.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.donate_label.ForeColor = System.Drawing.Color.Silver;
+            this.donate_label.Location = new System.Drawing.Point(240, 29);
+            this.donate_label.Name = "donate_label";
+            this.donate_label.Size = new System.Drawing.Size(74, 25);
+            this.donate_label.TabIndex = 8;
+            this.donate_label.Text = "Донат";
+            this.donate_label.Visible = false;
+            this.donate_label.Click += new System.EventHandler(this.donate_label_Click);
             // 
-            // label2
+            // roulette_label
             // 
-            this.label2.AutoSize = true;
-            this.label2.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.label2.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline);
-            this.label2.ForeColor = System.Drawing.Color.Silver;
-            this.label2.Location = new System.Drawing.Point(336, 30);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(76, 25);
-            this.label2.TabIndex = 9;
-            this.label2.Text = "Кейсы";
-            this.label2.Visible = false;
-            this.label2.Click += new System.EventHandler(this.label2_Click);
+            this.roulette_label.AutoSize = true;
+            this.roulette_label.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.roulette_label.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline);
+            this.roulette_label.ForeColor = System.Drawing.Color.Silver;
+            this.roulette_label.Location = new System.Drawing.Point(336, 30);
+            this.roulette_label.Name = "roulette_label";
+            this.roulette_label.Size = new System.Drawing.Size(76, 25);
+            this.roulette_label.TabIndex = 9;
+            this.roulette_label.Text = "Кейсы";
+            this.roulette_label.Visible = false;
+            this.roulette_label.Click += new System.EventHandler(this.roulette_label_Click);
             // 
-            // label3
+            // market_label
             // 
-            this.label3.AutoSize = true;
-            this.label3.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.label3.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline);
-            this.label3.ForeColor = System.Drawing.Color.Silver;
-            this.label3.Location = new System.Drawing.Point(432, 30);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(87, 25);
-            this.label3.TabIndex = 10;
-            this.label3.Text = "Маркет";
-            this.label3.Visible = false;
-            this.label3.Click += new System.EventHandler(this.label3_Click);
+            this.market_label.AutoSize = true;
+            this.market_label.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.market_label.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline);
+            this.market_label.ForeColor = System.Drawing.Color.Silver;
+            this.market_label.Location = new System.Drawing.Point(432, 30);
+            this.market_label.Name = "market_label";
+            this.market_label.Size = new System.Drawing.Size(87, 25);
+            this.market_label.TabIndex = 10;
+            this.market_label.Text = "Маркет";
+            this.market_label.Visible = false;
+            this.market_label.Click += new System.EventHandler(this.market_label_Click);
             // 
-            // label4
+            // profile_label
             // 
-            this.label4.AutoSize = true;
-            this.label4.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.label4.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline);
-            this.label4.ForeColor = System.Drawing.Color.Silver;
-            this.label4.Location = new System.Drawing.Point(538, 30);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(103, 25);
-            this.label4.TabIndex = 11;
-            this.label4.Text = "Профиль";
-            this.label4.Visible = false;
-            this.label4.Click += new System.EventHandler(this.label4_Click);
+            this.profile_label.AutoSize = true;
+            this.profile_label.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.profile_label.Font = new System.Drawing.Font("Swis721 BlkCn BT", 15.75F, System.Drawing.FontStyle.Underline);
+            this.profile_label.ForeColor = System.Drawing.Color.Silver;
+            this.profile_label.Location = new System.Drawing.Point(538, 30);
+            this.profile_label.Name = "profile_label";
+            this.profile_label.Size = new System.Drawing.Size(103, 25);
+            this.profile_label.TabIndex = 11;
+            this.profile_label.Text = "Профиль";
+            this.profile_label.Visible = false;
+            this.profile_label.Click += new System.EventHandler(this.profile_label_Click);
             // 
             // minimize_btn
             // 
@@ -213,12 +213,12 @@ namespace TorvaVel
             this.text_progress.Text = "Загрузка";
             this.text_progress.Visible = false;
             // 
-            // chromiumWebBrowser1
+            // browser_host
             // 
-            this.chromiumWebBrowser1.Location = new System.Drawing.Point(999, 999);
-            this.chromiumWebBrowser1.Name = "chromiumWebBrowser1";
-            this.chromiumWebBrowser1.Size = new System.Drawing.Size(900, 466);
-            this.chromiumWebBrowser1.TabIndex = 14;
+            this.browser_host.Location = new System.Drawing.Point(999, 999);
+            this.browser_host.Name = "browser_host";
+            this.browser_host.Size = new System.Drawing.Size(900, 466);
+            this.browser_host.TabIndex = 14;
             // 
             // Main
             // 
@@ -229,17 +229,17 @@ namespace TorvaVel
             this.ControlBox = false;
             this.Controls.Add(this.text_progress);
             this.Controls.Add(this.load_progress);
-            this.Controls.Add(this.label4);
-            this.Controls.Add(this.label3);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.profile_label);
+            this.Controls.Add(this.market_label);
+            this.Controls.Add(this.roulette_label);
+            this.Controls.Add(this.donate_label);
             this.Controls.Add(this.play_btn);
             this.Controls.Add(this.minimize_btn);
             this.Controls.Add(this.close_btn);
             this.Controls.Add(this.logo_m);
             this.Controls.Add(this.loading);
             this.Controls.Add(this.logo_l);
-            this.Controls.Add(this.chromiumWebBrowser1);
+            this.Controls.Add(this.browser_host);
             this.Cursor = System.Windows.Forms.Cursors.Arrow;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));

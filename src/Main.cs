@@ -120,7 +120,7 @@ namespace TorvaVel
 
             browser.MenuHandler = new MyCustomMenuHandler();
 
-            chromiumWebBrowser1.Controls.Add(browser);
+            browser_host.Controls.Add(browser);
             
             browser.Dock = DockStyle.Fill;
 
@@ -439,12 +439,12 @@ namespace TorvaVel
             play_btn.Visible = true;
             minimize_btn.Visible = true;
 
-            label1.Visible = true;
-            label2.Visible = true;
-            label3.Visible = true;
-            label4.Visible = true;
+            donate_label.Visible = true;
+            roulette_label.Visible = true;
+            market_label.Visible = true;
+            profile_label.Visible = true;
 
-            this.chromiumWebBrowser1.Location = new System.Drawing.Point(0, 86);
+            this.browser_host.Location = new System.Drawing.Point(0, 86);
         }
 
 
@@ -499,22 +499,22 @@ namespace TorvaVel
             }
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void donate_label_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://launcher-portal.example/donate");
         }
 
-        private void label2_Click(object sender, EventArgs e)
+        private void roulette_label_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://launcher-portal.example/roulette");
         }
 
-        private void label3_Click(object sender, EventArgs e)
+        private void market_label_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://launcher-portal.example/market");
         }
 
-        private void label4_Click(object sender, EventArgs e)
+        private void profile_label_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://launcher-portal.example/profile");
         }

@@ -139,7 +139,7 @@ namespace TorvaVel.Tests
             Assert.True(main.logo_l.Visible && main.loading.Visible);
             Assert.False(main.play_btn.Visible);
             Assert.Equal("https://launcher-portal.example/launcher", main.browser.Address);
-            Assert.Same(main.Controls["chromiumWebBrowser1"], main.browser.Parent);
+            Assert.Same(main.Controls["browser_host"], main.browser.Parent);
             var menu = new MenuModel("Back", "Reload");
             main.browser.MenuHandler.OnBeforeContextMenu(menu);
             Assert.Equal(0, menu.Count);
@@ -156,9 +156,9 @@ namespace TorvaVel.Tests
 
             Ready();
 
-            Assert.True(new[] { "logo_m", "close_btn", "minimize_btn", "label1", "label2", "label3", "label4" }.All(name => main.Controls[name].Visible));
+            Assert.True(new[] { "logo_m", "close_btn", "minimize_btn", "donate_label", "roulette_label", "market_label", "profile_label" }.All(name => main.Controls[name].Visible));
             Assert.False(main.logo_l.Visible || main.loading.Visible);
-            Assert.Equal(86, main.Controls["chromiumWebBrowser1"].Location.Y);
+            Assert.Equal(86, main.Controls["browser_host"].Location.Y);
             Assert.Equal(selects, page.ToString().Contains("select_server(3)"));
         }
 
