@@ -23,10 +23,10 @@ namespace TorvaVel
     {
         private class Vars
         {   
-            public static bool csi = false;
+            public static bool portal_ready = false;
             public static bool install_process = false;
 
-            public static System.Windows.Forms.Timer aTimer = new System.Windows.Forms.Timer();
+            public static System.Windows.Forms.Timer state_timer = new System.Windows.Forms.Timer();
 
             public static int selected_server = 0;
             public static string server_ip = "";
@@ -34,7 +34,7 @@ namespace TorvaVel
             public static string game_install_path = "";
         }
 
-        private System.Windows.Forms.Timer t1 = new System.Windows.Forms.Timer();
+        private System.Windows.Forms.Timer fade_timer = new System.Windows.Forms.Timer();
         public const int WM_NCLBUTTONDOWN = 0xA1;
         public const int HT_CAPTION = 0x2;
 
@@ -46,7 +46,7 @@ namespace TorvaVel
 
         private void fadeIn(object sender, EventArgs e)
         {
-            if (Opacity >= 1) t1.Stop();   //this stops the timer if the form is completely displayed
+            if (Opacity >= 1) fade_timer.Stop();   //this stops the timer if the form is completely displayed
             else
                 Opacity += 0.03;            //this will fade in the form, increase the value for faster fade in
         }
@@ -70,7 +70,7 @@ namespace TorvaVel
 
             public void init(bool status)
             {
-                Vars.csi = true;
+                Vars.portal_ready = true;
             }
 
             public void server_select(int server_id, string server_ip)
@@ -139,9 +139,9 @@ namespace TorvaVel
         public Main()
         {
             Opacity = 0; //this make the form completely transparent
-            t1.Interval = 10;
-            t1.Tick += fadeIn; //this calls the fadeIn function every 10 ms
-            t1.Start();
+            fade_timer.Interval = 10;
+            fade_timer.Tick += fadeIn; //this calls the fadeIn function every 10 ms
+            fade_timer.Start();
 
             InitializeComponent();
 
@@ -150,9 +150,9 @@ namespace TorvaVel
 
         private void check_state(object sender, EventArgs e)
         {
-            if (Vars.csi==true)
+            if (Vars.portal_ready==true)
             {
-                Vars.aTimer.Stop();
+                Vars.state_timer.Stop();
                 init_ui();
             }
         }
@@ -164,10 +164,10 @@ namespace TorvaVel
                 this.Invoke(new Action(() =>
                 {
 
-                    Vars.aTimer.Interval = 300;
-                    Vars.aTimer.Start();
-                    Vars.aTimer.Tick -= check_state;
-                    Vars.aTimer.Tick += check_state;
+                    Vars.state_timer.Interval = 300;
+                    Vars.state_timer.Start();
+                    Vars.state_timer.Tick -= check_state;
+                    Vars.state_timer.Tick += check_state;
                 }));
             }
         }

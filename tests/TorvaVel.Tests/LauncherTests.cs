@@ -39,10 +39,10 @@ namespace TorvaVel.Tests
         {
             Directory.CreateDirectory(folder);
             Environment.CurrentDirectory = folder;
-            Vars.GetField("csi").SetValue(null, false);
+            Vars.GetField("portal_ready").SetValue(null, false);
             Vars.GetField("install_process").SetValue(null, false);
             Vars.GetField("server_ip").SetValue(null, "");
-            Vars.GetField("aTimer").SetValue(null, new System.Windows.Forms.Timer());
+            Vars.GetField("state_timer").SetValue(null, new System.Windows.Forms.Timer());
             Console.SetOut(page);
             closer = new System.Threading.Timer(_ => CloseDialogs(), null, 100, 100);
         }
@@ -50,7 +50,7 @@ namespace TorvaVel.Tests
         public void Dispose()
         {
             closer.Dispose();
-            ((System.Windows.Forms.Timer)Vars.GetField("aTimer").GetValue(null)).Dispose();
+            ((System.Windows.Forms.Timer)Vars.GetField("state_timer").GetValue(null)).Dispose();
             main?.Dispose();
             Console.SetOut(stdout);
             Environment.CurrentDirectory = Path.GetTempPath();
