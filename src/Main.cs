@@ -177,7 +177,7 @@ namespace TorvaVel
             var result = MessageBox.Show("Для того что-бы играть на серверах, необходимо установить игру.\nНачать сейчас загрузку игры?", "Первый запуск", MessageBoxButtons.YesNo);
             if (result == DialogResult.Yes)
             {
-                var openFileDialog1 = new OpenFileDialog
+                var openFileDialog = new OpenFileDialog
                 {
                     // Props
                     ValidateNames = false,
@@ -187,11 +187,11 @@ namespace TorvaVel
                     FileName = "RD_Game"
                 };
 
-                if (openFileDialog1.ShowDialog() == DialogResult.OK)
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (!string.IsNullOrWhiteSpace(openFileDialog1.FileName))
+                    if (!string.IsNullOrWhiteSpace(openFileDialog.FileName))
                     {
-                        Vars.game_install_path = openFileDialog1.FileName;
+                        Vars.game_install_path = openFileDialog.FileName;
                         if (!Directory.Exists(Vars.game_install_path))
                         {
                             Directory.CreateDirectory(Vars.game_install_path);
@@ -344,9 +344,7 @@ namespace TorvaVel
         public void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             load_progress.Value = e.ProgressPercentage;
-            string recieved = (e.BytesReceived/1024000) + " МБ";
-            string recieved2 = (e.TotalBytesToReceive/1024000) + " МБ";
-            this.text_progress.Text = "Загружено: " + recieved + " / " + recieved2;
+            this.text_progress.Text = "Загружено: " + (e.BytesReceived/1024000) + " МБ / " + (e.TotalBytesToReceive/1024000) + " МБ";
         }
 
         private void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
@@ -394,14 +392,14 @@ namespace TorvaVel
                 }
                 else
                 {
-                    var prev_input = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\Multi Theft Auto: San Andreas All\1.5", "Last Run Path", false) as string;
-                    if (!String.IsNullOrEmpty(prev_input))
+                    var last_run_path = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\Multi Theft Auto: San Andreas All\1.5", "Last Run Path", false) as string;
+                    if (!String.IsNullOrEmpty(last_run_path))
                     {
-                        if (File.Exists(prev_input))
+                        if (File.Exists(last_run_path))
                         {
-                            iniFile.Sections["Main"].Keys.Add("mta_path", prev_input != null ? prev_input : "");
+                            iniFile.Sections["Main"].Keys.Add("mta_path", last_run_path);
                             iniFile.Save("RD_Conf.ini");
-                            Process.Start(new ProcessStartInfo(prev_input) { Arguments = "mtasa://" + Vars.server_ip });
+                            Process.Start(new ProcessStartInfo(last_run_path) { Arguments = "mtasa://" + Vars.server_ip });
                             browser.ExecuteScriptAsync("info('Подключаемся к " + Vars.server_ip + "')");
                         }
                         else
